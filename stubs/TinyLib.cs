@@ -1,8 +1,8 @@
 // Stand-in for the hardware key's COM object (TINYLib.Tiny) and its ActiveX control (AxTINYLib.AxTiny).
 // The key is a device that is not on this machine. This stand-in keeps one key's state in the file named
-// by the environment variable TINY_KEY_FILE, one "Name=value" line a field: Version, Serial, Password,
-// Data (the data partition) and NTUser. No file means no key is attached (error 1, LockNotFound);
-// a wrong password gives error 2. Only the members that the program calls are here.
+// by the environment variable TINY_KEY_FILE, one "Name=value" line a field: Version (the driver's, 4.7.4
+// when not given), Serial, Password, Data (the data partition) and NTUser. No file means no key is attached
+// (error 1, LockNotFound); a wrong password gives error 2. Only the members that the program calls are here.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -39,7 +39,14 @@ namespace TINYLib
         }
 
         public int TinyErrCode { get; private set; }
-        public string Version { get { return Field("Version"); } }
+        public string Version
+        {
+            get
+            {
+                string v = Field("Version");
+                return v == "" ? "4.7.4" : v;
+            }
+        }
         public bool NetWorkINIT { get; set; }
         public string UserPassWord
         {

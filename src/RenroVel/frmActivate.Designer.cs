@@ -131,6 +131,7 @@ namespace RenroVel
             this.btnCancel.TabIndex = 2;
             this.btnCancel.Text = DataAccess.Resources.GetString(2530);
             this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.frmActivate_Load);
             // 
             // btnOk
             // 

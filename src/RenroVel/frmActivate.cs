@@ -30,7 +30,7 @@ namespace RenroVel
             {
                 if (tabActivation.SelectedIndex == 1) return txtDongleName.Text;
                 else if (tabActivation.SelectedIndex == 2) return txtSerialName.Text;
-                else if (tabActivation.SelectedIndex == 3) return txtBuyName.Text; else return "";
+                else if (tabActivation.SelectedTab == tabBuy) return txtBuyName.Text; else return "";
             }
         }
         public string BuyerMobile
@@ -39,7 +39,7 @@ namespace RenroVel
             {
                 if (tabActivation.SelectedIndex == 1) return txtDongleMobile.Text;
                 else if (tabActivation.SelectedIndex == 2) return txtSerialMobile.Text;
-                else if (tabActivation.SelectedIndex == 3) return txtBuyMobile.Text; else return "";
+                else if (tabActivation.SelectedTab == tabBuy) return txtBuyMobile.Text; else return "";
             }
         }
         public string BuyerEmail
@@ -48,7 +48,7 @@ namespace RenroVel
             {
                 if (tabActivation.SelectedIndex == 1) return txtDongleEmail.Text;
                 else if (tabActivation.SelectedIndex == 2) return txtSerialEmail.Text;
-                else if (tabActivation.SelectedIndex == 3) return txtBuyEmail.Text; else return "";
+                else if (tabActivation.SelectedTab == tabBuy) return txtBuyEmail.Text; else return "";
             }
         }
         public bool WithInternet
@@ -111,7 +111,7 @@ namespace RenroVel
             { 
                 if (tabActivation.SelectedIndex == 1) return rDongleSms.Checked;
                 else if (tabActivation.SelectedIndex == 2) return rWithoutInternet.Checked; 
-                else if (tabActivation.SelectedIndex == 4) return rComputerSms.Checked; 
+                else if (tabActivation.SelectedTab == tabComputer) return rComputerSms.Checked; 
                 else return true;
             }
         }
@@ -140,7 +140,7 @@ namespace RenroVel
             {
                 if (tabActivation.SelectedIndex == 1) return txtDongleNetCode.Text;
                 else if (tabActivation.SelectedIndex == 2) return txtSerialNetCode.Text;
-                else if (tabActivation.SelectedIndex == 4) return txtComputerNetCode.Text; else return "";
+                else if (tabActivation.SelectedTab == tabComputer) return txtComputerNetCode.Text; else return "";
             }
         }
         private void frmMain_Load(object sender, EventArgs e)
@@ -410,11 +410,11 @@ namespace RenroVel
         }
         private void button7_Click(object sender, EventArgs e)
         {
-            tabActivation.SelectedIndex = 4;
+            tabActivation.SelectedTab = tabComputer;
         }
         private void button8_Click(object sender, EventArgs e)
         {
-            tabActivation.SelectedIndex = 3;
+            tabActivation.SelectedTab = tabBuy;
         }
         private void button10_Click(object sender, EventArgs e)
         {
@@ -613,7 +613,7 @@ namespace RenroVel
                 if (tryAll)
                 {
                     if (tabActivation.SelectedIndex == 2) tabActivation.SelectedIndex = 1;
-                    else if (tabActivation.SelectedIndex == 4) rUseComputer.Checked = true;
+                    else if (tabActivation.SelectedTab == tabComputer) rUseComputer.Checked = true;
                     return "";
                 }                
                 return GetDongle(KeyType, true);
@@ -712,7 +712,7 @@ namespace RenroVel
                 WithDongle = false;
                 txtComputerSerial.Text = GetSerial();
             }
-            if (tabActivation.SelectedIndex == 4) rSerialKind_CheckedChanged(sender, e);
+            if (tabActivation.SelectedTab == tabComputer) rSerialKind_CheckedChanged(sender, e);
         }
         private void cmdReadDongle_Click(object sender, EventArgs e)
         {
