@@ -56,7 +56,7 @@ namespace RenroVel
             string s = CheckSerial.GetComputerSerial();
             if (s.Length == 8)
                 return s;
-            s = GetHash(Environment.MachineName + Environment.ProcessorCount).Substring(0, 8);
+            s = GetHash(Environment.MachineName).Substring(0, 8);
             try
             {
                 CheckSerial.SetComputerSerial(s);

@@ -75,8 +75,6 @@ namespace Security.Tests
         [Fact]
         public void DongleTab_ActivateByInternetNeedsNameAndMobileAndIsRefused()
         {
-            AttachKey("TK-4455", "secret");
-            TinyDongle.PasswordNew = "secret";
             Ui.Run(f =>
             {
                 Ui.Click(f, "button6_Click");
