@@ -410,11 +410,11 @@ namespace RenroVel
         }
         private void button7_Click(object sender, EventArgs e)
         {
-            tabActivation.SelectedTab = tabComputer;
+            tabActivation.SelectedIndex = 4;
         }
         private void button8_Click(object sender, EventArgs e)
         {
-            tabActivation.SelectedTab = tabBuy;
+            tabActivation.SelectedIndex = 3;
         }
         private void button10_Click(object sender, EventArgs e)
         {

@@ -40,12 +40,12 @@ namespace Security.Tests
         {
             Ui.Run(f =>
             {
+                Ui.Click(f, "button8_Click");
+                Assert.Same(Ui.Get<TabPage>(f, "tabComputer"), Tabs(f).SelectedTab);
                 Ui.Click(f, "button6_Click");
                 Assert.Same(Ui.Get<TabPage>(f, "tabDongle"), Tabs(f).SelectedTab);
                 Ui.Click(f, "button5_Click");
                 Assert.Same(Ui.Get<TabPage>(f, "tabSerial"), Tabs(f).SelectedTab);
-                Ui.Click(f, "button7_Click");
-                Assert.Same(Ui.Get<TabPage>(f, "tabComputer"), Tabs(f).SelectedTab);
             });
         }
 
@@ -163,7 +163,7 @@ namespace Security.Tests
             TinyDongle.PasswordNew = "secret";
             Ui.Run(f =>
             {
-                Ui.Click(f, "button7_Click");
+                Ui.Click(f, "button8_Click");
                 Assert.Equal("TK-4455", Ui.Get<TextBox>(f, "txtComputerSerial").Text);
 
                 Ui.Get<RadioButton>(f, "rUseComputer").Checked = true;
@@ -181,7 +181,7 @@ namespace Security.Tests
         {
             Ui.Run(f =>
             {
-                Ui.Click(f, "button7_Click");
+                Ui.Click(f, "button8_Click");
                 Ui.Get<RadioButton>(f, "rUseComputer").Checked = true;
                 Assert.Equal(new[] { "خطا در فعالسازی ممکن است سیستم شما به اینترنت دسترسی نداشته باشد" }, Ui.Click(f, "cmdActivateComputer_Click"));
 
