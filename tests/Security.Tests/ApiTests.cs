@@ -11,8 +11,6 @@ namespace Security.Tests
     /// <summary>The public calls that the other programs make.</summary>
     public class ApiTests : Env
     {
-        const string NoServer = "Data Source=localhost;Initial Catalog=Pay;User ID=sa;Password=none;Connect Timeout=2";
-
         static string OldBak(string folder, string name)
         {
             string f = Path.Combine(folder, name);

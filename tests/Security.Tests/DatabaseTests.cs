@@ -8,8 +8,6 @@ namespace Security.Tests
     /// <summary>SQL Server and the activation server's database are not here: the calls go as far as the connection.</summary>
     public class DatabaseTests : Env
     {
-        const string NoServer = "Data Source=localhost;Initial Catalog=Pay;User ID=sa;Password=none;Connect Timeout=2";
-
         [Fact]
         public void SqlDataHelper_SwallowsOrPassesOnTheConnectionError()
         {

@@ -19,6 +19,9 @@ namespace Security.Tests
     /// </summary>
     public abstract class Env : IDisposable
     {
+        /// <summary>A connection string to a SQL Server that is not there.</summary>
+        protected const string NoServer = "Data Source=localhost;Initial Catalog=Pay;User ID=sa;Password=none;Connect Timeout=2";
+
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"));
 
         static Env()

@@ -13,11 +13,17 @@ namespace Security.Tests
 
         static TabControl Tabs(frmActivate f) { return Ui.Get<TabControl>(f, "tabActivation"); }
 
+        /// <summary>A check character: the low hex digit of the text's character sum.</summary>
+        static string Check(string text)
+        {
+            return Activation.GetHexString((byte)(text.Sum(c => (int)c) % 256));
+        }
+
         /// <summary>A product serial as CheckSerialInput accepts it: 8 characters, the product's checksum and two check characters.</summary>
         static string ValidSerial(string g, string checksum)
         {
-            string h1 = Activation.GetHexString((byte)(g.Sum(c => (int)c) % 256));
-            string h2 = Activation.GetHexString((byte)((g + checksum + h1).Sum(c => (int)c) % 256));
+            string h1 = Check(g);
+            string h2 = Check(g + checksum + h1);
             return g.Substring(0, 4) + "-" + g.Substring(4) + "-" + checksum + h1 + h2;
         }
 
@@ -102,7 +108,7 @@ namespace Security.Tests
         public void SmsCode_ItsCheckCharacterIsCheckedBeforeTheActivationCode()
         {
             string md = "0123456789ABCD";
-            string check = Activation.GetHexString((byte)(md.Sum(c => (int)c) % 256));
+            string check = Check(md);
             string wrong = check == "0" ? "1" : "0";
             Ui.Run(f =>
             {
@@ -170,8 +176,8 @@ namespace Security.Tests
                 Assert.False(frmActivate.WithDongle);
                 string serial = Ui.Get<TextBox>(f, "txtComputerSerial").Text;
                 string plain = frmActivate.ComputerSerial.Insert(4, "-") + "-AC";
-                string h1 = Activation.GetHexString((byte)(plain.Sum(c => (int)c) % 256));
-                string h2 = Activation.GetHexString((byte)((plain + h1).Sum(c => (int)c) % 256));
+                string h1 = Check(plain);
+                string h2 = Check(plain + h1);
                 Assert.Equal(plain + h1 + h2, serial);
             });
         }
