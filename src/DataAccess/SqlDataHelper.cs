@@ -18,6 +18,7 @@ namespace DataAccess
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return table;
 		}
@@ -36,6 +37,7 @@ namespace DataAccess
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return table;
 		}

@@ -102,20 +102,7 @@ namespace RenroVel
             if (xEnableRemove)
             {
                 DirectoryInfo di = new DirectoryInfo(DefaultPath);
-                foreach (FileInfo fi in di.GetFiles(Words.c2650b21bd7f4f73a, SearchOption.TopDirectoryOnly))
-                {
-                    DateTime d = fi.CreationTime;
-                    d = d.AddDays(RemoveInterval);
-                    if (d.CompareTo(DateTime.Now) < 0)
-                    {
-                        if (fi.Exists)
-                            fi.Delete();
-                    }
-                }
-
-                if (EnablePath2)
-                {
-                    di = new DirectoryInfo(xBackupPath2);
+                if (di.Exists)
                     foreach (FileInfo fi in di.GetFiles(Words.c2650b21bd7f4f73a, SearchOption.TopDirectoryOnly))
                     {
                         DateTime d = fi.CreationTime;
@@ -126,21 +113,37 @@ namespace RenroVel
                                 fi.Delete();
                         }
                     }
+
+                if (EnablePath2)
+                {
+                    di = new DirectoryInfo(xBackupPath2);
+                    if (di.Exists)
+                        foreach (FileInfo fi in di.GetFiles(Words.c2650b21bd7f4f73a, SearchOption.TopDirectoryOnly))
+                        {
+                            DateTime d = fi.CreationTime;
+                            d = d.AddDays(RemoveInterval);
+                            if (d.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (fi.Exists)
+                                    fi.Delete();
+                            }
+                        }
                 }
 
                 if (EnablePath3)
                 {
                     di = new DirectoryInfo(xBackupPath3);
-                    foreach (FileInfo fi in di.GetFiles(Words.c2650b21bd7f4f73a, SearchOption.TopDirectoryOnly))
-                    {
-                        DateTime d = fi.CreationTime;
-                        d = d.AddDays(RemoveInterval);
-                        if (d.CompareTo(DateTime.Now) < 0)
+                    if (di.Exists)
+                        foreach (FileInfo fi in di.GetFiles(Words.c2650b21bd7f4f73a, SearchOption.TopDirectoryOnly))
                         {
-                            if (fi.Exists)
-                                fi.Delete();
+                            DateTime d = fi.CreationTime;
+                            d = d.AddDays(RemoveInterval);
+                            if (d.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (fi.Exists)
+                                    fi.Delete();
+                            }
                         }
-                    }
                 }
             }
 
@@ -192,7 +195,8 @@ namespace RenroVel
             if (path1 == "")
                 return "";
 
-            Util.BackupFromDB(xDatabaseName, path1, Con);
+            if (Util.BackupFromDB(xDatabaseName, path1, Con) == "")
+                return "";
             if (path2 != "" && Directory.Exists(xBackupPath2))
                 System.IO.File.Copy(path1 + Words.c20b4, path2 + Words.c20b4, true);
             if (path3 != "" && Directory.Exists(xBackupPath3))
@@ -277,9 +281,16 @@ namespace RenroVel
             return Regedit.GetRegistryDBList(ProgramGroup);
         }
 
+        // Only files that lie directly in a backup folder (DefaultPath, and the second and third when enabled) are sent.
+        private bool IsInBackupFolder(string FilePath)
+        {
+            string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath)).TrimEnd('\\', '/');
+            return new[] { DefaultPath, EnablePath2 ? BackupPath2 : "", EnablePath3 ? BackupPath3 : "" }.Any(x => !string.IsNullOrEmpty(x)
+                && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
+        }
         public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
                 try
                 {
@@ -311,7 +322,7 @@ namespace RenroVel
         }
         public byte[] SendBackupFile(string FilePath)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
                 return File.ReadAllBytes(FilePath);
             else
                 return null;
@@ -319,17 +330,19 @@ namespace RenroVel
 
         public byte[] SendBackupFile(string FilePath, int Percent)
         {
-            if (!File.Exists(FilePath))
+            if (!File.Exists(FilePath) || !IsInBackupFolder(FilePath))
                 return null;
 
-            FileStream sourceStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-            byte[] buff = new byte[sourceStream.Length / 100];
-            long ml = (sourceStream.Length / 100) * (Percent - 1);
-            long position = sourceStream.Seek(ml, SeekOrigin.Begin);
-            int readSize = sourceStream.Read(buff, 0, buff.Length);
-            sourceStream.Close();
+            using (FileStream sourceStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+            {
+                byte[] buff = new byte[Percent == 100 ? sourceStream.Length - (sourceStream.Length / 100) * 99 : sourceStream.Length / 100];
+                long ml = (sourceStream.Length / 100) * (Percent - 1);
+                long position = sourceStream.Seek(ml, SeekOrigin.Begin);
+                int readSize = sourceStream.Read(buff, 0, buff.Length);
+                sourceStream.Close();
 
-            return buff;
+                return buff;
+            }
         }
 
         public bool CanIEnter(string BiosId, string xProductKey)

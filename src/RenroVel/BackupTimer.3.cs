@@ -173,18 +173,7 @@ namespace RenroVel
                 DirectoryInfo di = new DirectoryInfo(this.DefaultPath);
                 DateTime MyCreationTimeX;
                 //در صورتی که کد زیر فعال باشد فایل هایی که تاریخ تشکیلشان بیشتر از تعداد روزهای مشخص شده باشد حذف خواهند شد
-                foreach (FileInfo f in di.GetFiles("*.*", SearchOption.TopDirectoryOnly))
-                {
-                    MyCreationTimeX = f.CreationTime;
-                    MyCreationTimeX = MyCreationTimeX.AddDays(RemoveInterval);
-                    if (MyCreationTimeX.CompareTo(DateTime.Now) < 0)
-                    {
-                        if (f.Exists) f.Delete();
-                    }
-                }
-                if (EnableP2)
-                {
-                    di = new DirectoryInfo(xBackupPath2);
+                if (di.Exists)
                     foreach (FileInfo f in di.GetFiles("*.*", SearchOption.TopDirectoryOnly))
                     {
                         MyCreationTimeX = f.CreationTime;
@@ -194,20 +183,34 @@ namespace RenroVel
                             if (f.Exists) f.Delete();
                         }
                     }
+                if (EnableP2)
+                {
+                    di = new DirectoryInfo(xBackupPath2);
+                    if (di.Exists)
+                        foreach (FileInfo f in di.GetFiles("*.*", SearchOption.TopDirectoryOnly))
+                        {
+                            MyCreationTimeX = f.CreationTime;
+                            MyCreationTimeX = MyCreationTimeX.AddDays(RemoveInterval);
+                            if (MyCreationTimeX.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (f.Exists) f.Delete();
+                            }
+                        }
                 }
 
                 if (EnableP3)
                 {
                     di = new DirectoryInfo(xBackupPath3);
-                    foreach (FileInfo f in di.GetFiles("*.*", SearchOption.TopDirectoryOnly))
-                    {
-                        MyCreationTimeX = f.CreationTime;
-                        MyCreationTimeX = MyCreationTimeX.AddDays(RemoveInterval);
-                        if (MyCreationTimeX.CompareTo(DateTime.Now) < 0)
+                    if (di.Exists)
+                        foreach (FileInfo f in di.GetFiles("*.*", SearchOption.TopDirectoryOnly))
                         {
-                            if (f.Exists) f.Delete();
+                            MyCreationTimeX = f.CreationTime;
+                            MyCreationTimeX = MyCreationTimeX.AddDays(RemoveInterval);
+                            if (MyCreationTimeX.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (f.Exists) f.Delete();
+                            }
                         }
-                    }
                 }
             }
             //کار زمانبر را شروع می نماید
@@ -246,7 +249,7 @@ namespace RenroVel
 
             if (MyDestFile1 != "")
             {
-                Util.BackupFromDB(xDatabaseName, MyDestFile1, Con);
+                if (Util.BackupFromDB(xDatabaseName, MyDestFile1, Con) == "") return "";
 
                 if (MyDestFile2 != "")
                     if (System.IO.Directory.Exists(xBackupPath2))
@@ -335,9 +338,17 @@ namespace RenroVel
             return Regedit.GetRegistryDBList(ProgramGroup);
         }
 
+        // Only files that lie directly in a backup folder (DefaultPath, and the second and third when enabled) are sent.
+        private bool IsInBackupFolder(string FilePath)
+        {
+            string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath)).TrimEnd('\\', '/');
+            return new[] { this.DefaultPath, EnableP2 ? path2 : "", EnableP3 ? path3 : "" }.Any(x => !string.IsNullOrEmpty(x)
+                && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
+        }
+
         public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
         {
-            if (System.IO.File.Exists(FilePath))
+            if (System.IO.File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
                 try
                 {
@@ -370,7 +381,7 @@ namespace RenroVel
 
         public byte[] SendBackupFile(string FilePath)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
                 return File.ReadAllBytes(FilePath);
             }
@@ -379,15 +390,17 @@ namespace RenroVel
 
         public byte[] SendBackupFile(string FilePath, int Percent)
         {
-            if (!File.Exists(FilePath)) return null;
+            if (!File.Exists(FilePath) || !IsInBackupFolder(FilePath)) return null;
 
-            System.IO.FileStream fileStream = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            byte[] buffer = new byte[fileStream.Length / 100];
-            long pos = (fileStream.Length / 100) * (Percent - 1);
-            fileStream.Seek(pos, System.IO.SeekOrigin.Begin);
-            int count = fileStream.Read(buffer, 0, buffer.Length);
-            fileStream.Close();
-            return buffer;
+            using (System.IO.FileStream fileStream = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            {
+                byte[] buffer = new byte[Percent == 100 ? fileStream.Length - (fileStream.Length / 100) * 99 : fileStream.Length / 100];
+                long pos = (fileStream.Length / 100) * (Percent - 1);
+                fileStream.Seek(pos, System.IO.SeekOrigin.Begin);
+                int count = fileStream.Read(buffer, 0, buffer.Length);
+                fileStream.Close();
+                return buffer;
+            }
         }
 
 

@@ -97,19 +97,7 @@ namespace RenroVel
             if (xEnableRemove)
             {
                 DirectoryInfo di = new DirectoryInfo(DefaultPath);
-                foreach (FileInfo fi in di.GetFiles("*.bak", SearchOption.TopDirectoryOnly))
-                {
-                    DateTime dt = fi.CreationTime;
-                    dt = dt.AddDays(RemoveInterval);
-                    if (dt.CompareTo(DateTime.Now) < 0)
-                    {
-                        if (fi.Exists)
-                            fi.Delete();
-                    }
-                }
-                if (EnableP2)
-                {
-                    di = new DirectoryInfo(xBackupPath2);
+                if (di.Exists)
                     foreach (FileInfo fi in di.GetFiles("*.bak", SearchOption.TopDirectoryOnly))
                     {
                         DateTime dt = fi.CreationTime;
@@ -120,20 +108,35 @@ namespace RenroVel
                                 fi.Delete();
                         }
                     }
+                if (EnableP2)
+                {
+                    di = new DirectoryInfo(xBackupPath2);
+                    if (di.Exists)
+                        foreach (FileInfo fi in di.GetFiles("*.bak", SearchOption.TopDirectoryOnly))
+                        {
+                            DateTime dt = fi.CreationTime;
+                            dt = dt.AddDays(RemoveInterval);
+                            if (dt.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (fi.Exists)
+                                    fi.Delete();
+                            }
+                        }
                 }
                 if (EnableP3)
                 {
                     di = new DirectoryInfo(xBackupPath3);
-                    foreach (FileInfo fi in di.GetFiles("*.bak", SearchOption.TopDirectoryOnly))
-                    {
-                        DateTime dt = fi.CreationTime;
-                        dt = dt.AddDays(RemoveInterval);
-                        if (dt.CompareTo(DateTime.Now) < 0)
+                    if (di.Exists)
+                        foreach (FileInfo fi in di.GetFiles("*.bak", SearchOption.TopDirectoryOnly))
                         {
-                            if (fi.Exists)
-                                fi.Delete();
+                            DateTime dt = fi.CreationTime;
+                            dt = dt.AddDays(RemoveInterval);
+                            if (dt.CompareTo(DateTime.Now) < 0)
+                            {
+                                if (fi.Exists)
+                                    fi.Delete();
+                            }
                         }
-                    }
                 }
             }
             timer1.Start();
@@ -170,7 +173,8 @@ namespace RenroVel
             string path3 = xEnablePath3 ? xBackupPath3 + "\\" + fileName : "";
             if (path1 == "")
                 return "";
-            Util.BackupFromDB(xDatabaseName, path1, Con);
+            if (Util.BackupFromDB(xDatabaseName, path1, Con) == "")
+                return "";
             if (path2 != "" && Directory.Exists(xBackupPath2))
                 File.Copy(path1+".zip", path2+".zip", true);
             if (path3 != "" && Directory.Exists(xBackupPath3))
@@ -250,9 +254,16 @@ namespace RenroVel
         {
             return Regedit.GetRegistryDBList(ProgramGroup);
         }
+        // Only files that lie directly in a backup folder (DefaultPath, and the second and third when enabled) are sent.
+        private bool IsInBackupFolder(string FilePath)
+        {
+            string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath)).TrimEnd('\\', '/');
+            return new[] { DefaultPath, EnableP2 ? path2 : "", EnableP3 ? path3 : "" }.Any(x => !string.IsNullOrEmpty(x)
+                && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
+        }
         public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
                 try
                 {
@@ -281,23 +292,25 @@ namespace RenroVel
         }
         public byte[] SendBackupFile(string FilePath)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
                 return File.ReadAllBytes(FilePath);
             else
                 return null;
         }
-        public byte[] SendBackupFile(string FilePath, int Percent) // 0 < Percent< 100
+        public byte[] SendBackupFile(string FilePath, int Percent) // 1 <= Percent <= 100; slice 100 takes the rest
         {
-            if (!File.Exists(FilePath))
+            if (!File.Exists(FilePath) || !IsInBackupFolder(FilePath))
                 return null;
-            FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-            byte[] ByteBuffer = new byte[fs.Length / 100];
-            long startPos = fs.Length / 100 * (Percent - 1);
-            fs.Seek(startPos, SeekOrigin.Begin);
-            fs.Read(ByteBuffer, 0, ByteBuffer.Length);
-            fs.Close();
+            using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+            {
+                byte[] ByteBuffer = new byte[Percent == 100 ? fs.Length - fs.Length / 100 * 99 : fs.Length / 100];
+                long startPos = fs.Length / 100 * (Percent - 1);
+                fs.Seek(startPos, SeekOrigin.Begin);
+                fs.Read(ByteBuffer, 0, ByteBuffer.Length);
+                fs.Close();
 
-            return ByteBuffer;
+                return ByteBuffer;
+            }
         }
 
         public bool CanIEnter(string BiosId, string xProductKey)

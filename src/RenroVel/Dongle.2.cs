@@ -73,11 +73,11 @@ namespace RenroVel
         /// </summary>
         public int ReadDongle(AxTINYLib.AxTiny tiny, string RSA, string C, ref string TinyKind)
         {
-            // An exception while reading or comparing the version is swallowed, and the read goes
+            // An exception while reading or parsing the version is swallowed, and the read goes
             // on as if the check passed.
             try
             {
-                if (tiny.Version.CompareTo(Resources.GetString(60)) < 0)
+                if (new Version(tiny.Version) < new Version(Resources.GetString(60)))
                 {
                     return 40;
                 }
@@ -131,11 +131,10 @@ namespace RenroVel
                 byte[] tempArray = new byte[100];
                 // Splits the data into 100-byte blocks, and the last block is zero-padded. For 149
                 // bytes you get bytes 0..99, then bytes 100..148 plus 51 zeros. For 50 bytes you
-                // get one block. A length that is a multiple of 100, including 0, ends with an
-                // extra all-zero block.
+                // get one block, and for 0 bytes one all-zero block.
                 for (int index = 0; index <= DataPartition.Length; index++)
                 {
-                    if (index > 100 * count)
+                    if (index > 100 * count && index < DataPartition.Length)
                     {
                         count++;
                         Arry100Array.Add(tempArray);
@@ -186,7 +185,7 @@ namespace RenroVel
             try
             {
 
-                if (tiny.Version.CompareTo(Resources.GetString(60)) < 0)
+                if (new Version(tiny.Version) < new Version(Resources.GetString(60)))
                 {
                     return 40;
                 }
@@ -238,7 +237,7 @@ namespace RenroVel
                 byte[] tempArray = new byte[100];
                 for (int index = 0; index <= DataPartition.Length; index++)
                 {
-                    if (index > 100 * count)
+                    if (index > 100 * count && index < DataPartition.Length)
                     {
                         count++;
                         Arry100Array.Add(tempArray);
@@ -288,9 +287,11 @@ namespace RenroVel
         {
             try
             {
-                RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
-                rsa.FromXmlString(xmlString);
-                return rsa.Encrypt(DataToEncrypt, doOAEPPadding);
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+                {
+                    rsa.FromXmlString(xmlString);
+                    return rsa.Encrypt(DataToEncrypt, doOAEPPadding);
+                }
             }
             catch (CryptographicException e)
             {

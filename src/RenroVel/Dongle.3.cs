@@ -110,13 +110,13 @@ namespace RenroVel
         public int ReadDongle(AxTINYLib.AxTiny tiny, string RSA, string C, ref string TinyKind)
         {
 
-            // Any failure reading or comparing the version is ignored, and the read goes on. Only
-            // a version that sorts below the table string returns 40.
+            // Any failure reading or parsing the version is ignored, and the read goes on. Only
+            // a version below the table string's returns 40.
             try
             {
                 string version = tiny.Version;
                 if (
-                    version.CompareTo(EmbeddedStringTable.ReadString(60)) < 0)
+                    new Version(version) < new Version(EmbeddedStringTable.ReadString(60)))
                 {
                     return 40;
                 }
@@ -174,8 +174,8 @@ namespace RenroVel
                 byte[] Data = DataPartition;
 
                 // Splits Data into fixed 100-byte blocks, zero-padded. 149 bytes give two blocks:
-                // bytes 0..99, then 100..148 plus 51 zeros. Exactly 100 bytes also give two
-                // blocks, the second all zeros. Empty data gives one all-zero block.
+                // bytes 0..99, then 100..148 plus 51 zeros. Exactly 100 bytes give one block.
+                // Empty data gives one all-zero block.
                 ArrayList dataArrays = new ArrayList();
                 int iCount = 0;
                 byte[] Data100 = new byte[100];
@@ -183,7 +183,7 @@ namespace RenroVel
                 {
                     // Reached once a full block has been filled. The inner loop leaves i on the
                     // block's last index, so the outer i++ lands on the next block's start.
-                    if (i > 100 * iCount)
+                    if (i > 100 * iCount && i < Data.Length)
                     {
                         iCount += 1;
                         dataArrays.Add(Data100);
@@ -247,7 +247,7 @@ namespace RenroVel
             {
                 string version = tiny.Version;
                 if (
-                    version.CompareTo(EmbeddedStringTable.ReadString(60)) < 0)
+                    new Version(version) < new Version(EmbeddedStringTable.ReadString(60)))
                 {
                     return 40;
                 }
@@ -302,7 +302,7 @@ namespace RenroVel
                 // blocks, and 100 bytes give a full block plus an all-zero one.
                 for (int i = 0; (i <= Data.Length); i++)
                 {
-                    if (i > 100 * iCount)
+                    if (i > 100 * iCount && i < Data.Length)
                     {
                         iCount += 1;
                         dataArrays.Add(Data100);
@@ -352,10 +352,12 @@ namespace RenroVel
         {
             try
             {
-                RSACryptoServiceProvider RSA = new RSACryptoServiceProvider();
-                RSA.FromXmlString(RSAKeyInfo);
-                byte[] encryptedData = RSA.Encrypt(dataToEncrypt, DoOAEPPadding);
-                return encryptedData;
+                using (RSACryptoServiceProvider RSA = new RSACryptoServiceProvider())
+                {
+                    RSA.FromXmlString(RSAKeyInfo);
+                    byte[] encryptedData = RSA.Encrypt(dataToEncrypt, DoOAEPPadding);
+                    return encryptedData;
+                }
             }
             catch (CryptographicException e)
             {

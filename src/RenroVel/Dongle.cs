@@ -46,9 +46,9 @@ namespace RenroVel
         {
             try
             {
-                // The version is compared as text, not as numbers; if reading it throws, the check
+                // The version is compared as numbers; if reading or parsing it throws, the check
                 // is skipped and the read goes on.
-                if (tiny.Version.CompareTo("4.7.4") < 0)
+                if (new Version(tiny.Version) < new Version("4.7.4"))
                 {
 
                     return 40;
@@ -118,7 +118,7 @@ namespace RenroVel
                 // block.
                 for (int i = 0; i <= chR.Length; i++)
                 {
-                    if (i > (100 * j))
+                    if (i > (100 * j) && i < chR.Length)
                     {
                         j++;
                         CBA.Add(DataBlock);
@@ -176,7 +176,7 @@ namespace RenroVel
         {
             try
             {
-                if (tiny.Version.CompareTo("4.7.4") < 0)
+                if (new Version(tiny.Version) < new Version("4.7.4"))
                 {
 
                     return 40;
@@ -234,7 +234,7 @@ namespace RenroVel
                 byte[] DataBlock = new byte[100];
                 for (int i = 0; i <= chR.Length; i++)
                 {
-                    if (i > (100 * j))
+                    if (i > (100 * j) && i < chR.Length)
                     {
                         j++;
                         CBA.Add(DataBlock);
@@ -287,9 +287,11 @@ namespace RenroVel
         {
             try
             {
-                RSACryptoServiceProvider RSA = new RSACryptoServiceProvider();
-                RSA.FromXmlString(RSAKeyInfo);
-                return RSA.Encrypt(dataToEncrypt, DoOAEPPadding);
+                using (RSACryptoServiceProvider RSA = new RSACryptoServiceProvider())
+                {
+                    RSA.FromXmlString(RSAKeyInfo);
+                    return RSA.Encrypt(dataToEncrypt, DoOAEPPadding);
+                }
             }
             catch (CryptographicException ex)
             {

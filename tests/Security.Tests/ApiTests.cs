@@ -48,39 +48,44 @@ namespace Security.Tests
             }
             finally { b.Stop(); }
             Assert.False(BackupTimer.timer1.Enabled);
+
+            // On a first run the folders are not there yet: the timer starts all the same.
+            b.Start("Acc", 60, Path.Combine(d1, "new") + "/", Path.Combine(d1, "new2"), d3, true, false, true, 5, NoServer);
+            Assert.True(BackupTimer.timer1.Enabled);
+            b.Stop();
         }
 
         [Fact]
-        public void GetBackupAtOnce_NamesTheZipInTheDefaultFolderAndMakesTheOthers()
+        public void GetBackupAtOnceAndAtServer_MakeTheFoldersAndReturnEmptyWhenTheBackupFails()
         {
             string d1 = Path.Combine(NewFolder(), "default") + "/", d2 = Path.Combine(NewFolder(), "second");
-            string zip = BackupTimer.GetBackupAtOnce("Acc", d1, d2, "", false, false, NoServer);
-            Assert.Matches(@"^Acc-14\d{6}-\d{6}\.bak\.zip$", zip.Substring(d1.Length));
-            Assert.StartsWith(d1, zip);
+            Assert.Equal("", BackupTimer.GetBackupAtOnce("Acc", d1, d2, "", true, false, NoServer));
             Assert.True(Directory.Exists(d1));
-            Assert.False(Directory.Exists(d2));
-        }
-
-        [Fact]
-        public void GetBackupAtServer_ReturnsEmptyWhenTheBackupFails()
-        {
-            string d1 = NewFolder() + "/", d2 = Path.Combine(NewFolder(), "second");
-            Assert.Equal("", new BackupTimer().GetBackupAtServer("Acc", d1, d2, "", true, false, NoServer));
             Assert.True(Directory.Exists(d2));
+            Assert.Empty(Directory.GetFiles(d2));
+            Assert.Equal("", new BackupTimer().GetBackupAtServer("Acc", d1, d2, "", true, false, NoServer));
             Assert.Empty(Directory.GetFiles(d2));
         }
 
         [Fact]
-        public void SendBackupFile_WholeFileAndOnePercentSlice()
+        public void SendBackupFile_WholeFileAndPercentSlicesFromTheBackupFoldersOnly()
         {
-            string f = Path.Combine(NewFolder(), "x.zip");
-            byte[] data = Enumerable.Range(0, 1000).Select(i => (byte)i).ToArray();
+            string d1 = NewFolder(), d2 = NewFolder(), f = Path.Combine(d1, "x.zip"), other = Path.Combine(NewFolder(), "x.zip");
+            byte[] data = Enumerable.Range(0, 1050).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(f, data);
+            File.WriteAllBytes(Path.Combine(d2, "x.zip"), data);
+            File.WriteAllBytes(other, data);
             BackupTimer b = new BackupTimer();
+            b.Start("Acc", 60, d1 + "/", d2, "", true, false, false, 5, NoServer);
+            b.Stop();
             Assert.Equal(data, b.SendBackupFile(f));
+            Assert.Equal(data, b.SendBackupFile(Path.Combine(d2, "x.zip")));
             Assert.Equal(data.Skip(20).Take(10), b.SendBackupFile(f, 3));
+            Assert.Equal(data, Enumerable.Range(1, 100).SelectMany(p => b.SendBackupFile(f, p)));
             Assert.Null(b.SendBackupFile(f + ".missing"));
             Assert.Null(b.SendBackupFile(f + ".missing", 3));
+            Assert.Null(b.SendBackupFile(other));
+            Assert.Null(b.SendBackupFile(other, 3));
         }
 
         [Fact]
@@ -94,7 +99,7 @@ namespace Security.Tests
                 fs.Seek(piece, SeekOrigin.Begin);
                 fs.Write(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 0, 10);
             }
-            BackupTimer b = new BackupTimer();
+            BackupTimer b = new BackupTimer { DefaultPath = Path.GetDirectoryName(f) };
             long offset = 0, length;
             Assert.Equal(piece, b.SendBackupFile(f, ref offset, out length).Length);
             Assert.Equal(piece, offset);
@@ -106,6 +111,8 @@ namespace Security.Tests
             Assert.Empty(b.SendBackupFile(f + ".missing", ref offset, out length));
             Assert.Equal(0, offset);
             Assert.Equal(0, length);
+            offset = 0;
+            Assert.Empty(new BackupTimer().SendBackupFile(f, ref offset, out length));
         }
 
         [Fact]

@@ -9,10 +9,10 @@ namespace Security.Tests
     public class DatabaseTests : Env
     {
         [Fact]
-        public void SqlDataHelper_SwallowsOrPassesOnTheConnectionError()
+        public void SqlDataHelper_PassesOnTheConnectionError()
         {
-            Assert.Equal(0, SqlDataHelper.QueryTable("SELECT 1", NoServer).Rows.Count);
-            Assert.Equal(0, SqlDataHelper.QueryTableWithConnectionTimeout("SELECT 1", NoServer).Rows.Count);
+            Assert.ThrowsAny<Exception>(() => SqlDataHelper.QueryTable("SELECT 1", NoServer));
+            Assert.ThrowsAny<Exception>(() => SqlDataHelper.QueryTableWithConnectionTimeout("SELECT 1", NoServer));
             Assert.ThrowsAny<Exception>(() => SqlDataHelper.FillTable("SELECT 1", NoServer, 5, new DataTable()));
         }
 

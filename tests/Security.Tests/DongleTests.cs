@@ -57,6 +57,10 @@ namespace Security.Tests
 
             AttachKey("TK-4455", "pw", "abc", "4.7.3");
             Assert.Equal(40, new Dongle().ReadDongle(new AxTINYLib.AxTiny(), rsa, "", ref kind));
+            AttachKey("TK-4455", "pw", "abc", "4.7.10");
+            TinyDongle.Password = "pw";
+            Assert.Equal(0, new Dongle().ReadDongle(new AxTINYLib.AxTiny(), rsa, "", ref kind));
+            Assert.Equal(0, new Dongle().ReadDongle(new TINYLib.Tiny(), rsa, "", ref kind));
 
             AttachKey("TK-4455", "pw", "abc");
             TinyDongle.Password = "x";
