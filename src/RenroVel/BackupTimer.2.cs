@@ -335,8 +335,8 @@ namespace RenroVel
 
             using (FileStream sourceStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
             {
-                byte[] buff = new byte[Percent == 100 ? sourceStream.Length - (sourceStream.Length / 100) * 99 : sourceStream.Length / 100];
                 long ml = (sourceStream.Length / 100) * (Percent - 1);
+                byte[] buff = new byte[Percent == 100 ? sourceStream.Length - ml : sourceStream.Length / 100];
                 long position = sourceStream.Seek(ml, SeekOrigin.Begin);
                 int readSize = sourceStream.Read(buff, 0, buff.Length);
                 sourceStream.Close();

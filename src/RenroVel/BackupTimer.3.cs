@@ -394,8 +394,8 @@ namespace RenroVel
 
             using (System.IO.FileStream fileStream = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
-                byte[] buffer = new byte[Percent == 100 ? fileStream.Length - (fileStream.Length / 100) * 99 : fileStream.Length / 100];
                 long pos = (fileStream.Length / 100) * (Percent - 1);
+                byte[] buffer = new byte[Percent == 100 ? fileStream.Length - pos : fileStream.Length / 100];
                 fileStream.Seek(pos, System.IO.SeekOrigin.Begin);
                 int count = fileStream.Read(buffer, 0, buffer.Length);
                 fileStream.Close();

@@ -303,8 +303,8 @@ namespace RenroVel
                 return null;
             using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
             {
-                byte[] ByteBuffer = new byte[Percent == 100 ? fs.Length - fs.Length / 100 * 99 : fs.Length / 100];
                 long startPos = fs.Length / 100 * (Percent - 1);
+                byte[] ByteBuffer = new byte[Percent == 100 ? fs.Length - startPos : fs.Length / 100];
                 fs.Seek(startPos, SeekOrigin.Begin);
                 fs.Read(ByteBuffer, 0, ByteBuffer.Length);
                 fs.Close();
