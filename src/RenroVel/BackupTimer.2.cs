@@ -158,7 +158,6 @@ namespace RenroVel
         public static string GetBackupAtOnce(string xDatabaseName, string xDefaultPath, string xBackupPath2, string xBackupPath3,
                          bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string startTime = System.DateTime.Now.ToString();
 
             try
             {
@@ -207,7 +206,6 @@ namespace RenroVel
         public string GetBackupAtServer(string xDatabaseName, string xDefaultPath, string xBackupPath2, string xBackupPath3,
                         bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string startTime = System.DateTime.Now.ToString();
 
             try
             {
@@ -298,13 +296,11 @@ namespace RenroVel
                     {
                         FileLegnth = sourceStream.Length;
                         byte[] buff = new byte[(int)Math.Min(sourceStream.Length - offset, 100 * 1024 * 1024)];
-                        long pieceSize = (int)sourceStream.Length;
                         if (offset < sourceStream.Length)
                         {
-                            long position = sourceStream.Seek(offset, SeekOrigin.Current);
-                            int readSize = sourceStream.Read(buff, 0, (int)Math.Min(sourceStream.Length - offset, 100 * 1024 * 1024));
+                            sourceStream.Seek(offset, SeekOrigin.Current);
+                            sourceStream.Read(buff, 0, (int)Math.Min(sourceStream.Length - offset, 100 * 1024 * 1024));
                         }
-                        pieceSize = buff.Length;
                         offset += Math.Min(sourceStream.Length - offset, 100 * 1024 * 1024);
                         if (offset == sourceStream.Length)
                             offset = -1;
@@ -337,9 +333,8 @@ namespace RenroVel
             {
                 long ml = (sourceStream.Length / 100) * (Percent - 1);
                 byte[] buff = new byte[Percent == 100 ? sourceStream.Length - ml : sourceStream.Length / 100];
-                long position = sourceStream.Seek(ml, SeekOrigin.Begin);
-                int readSize = sourceStream.Read(buff, 0, buff.Length);
-                sourceStream.Close();
+                sourceStream.Seek(ml, SeekOrigin.Begin);
+                sourceStream.Read(buff, 0, buff.Length);
 
                 return buff;
             }
@@ -440,16 +435,13 @@ namespace RenroVel
         public string[] GetAllFiles(string ProgramGroup)
         {
             string path = GetApplicationPath(ProgramGroup);
-            string[] files = Directory.GetFileSystemEntries(path, Words.c31ea8b05dd60a018);
-
-            return files;
+            return Directory.GetFileSystemEntries(path, Words.c31ea8b05dd60a018);
         }
 
         public string[] GetFiles(string ProgramGroup,string directoryName)
         {
             string path = GetApplicationPath(ProgramGroup);
-            string[] files = Directory.GetFiles(path + directoryName);
-            return files;
+            return Directory.GetFiles(path + directoryName);
         }
     }
 }

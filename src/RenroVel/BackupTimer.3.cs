@@ -226,7 +226,6 @@ namespace RenroVel
 
         public static string GetBackupAtOnce(string xDatabaseName, string xDefaultPath, string xBackupPath2, string xBackupPath3, bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string MyError = DateTime.Now.ToString();
             try
             {
                 if (xEnablePath2 && !System.IO.Directory.Exists(xBackupPath2) && xBackupPath2 != "") Directory.CreateDirectory(xBackupPath2);
@@ -267,7 +266,6 @@ namespace RenroVel
         }
         public string GetBackupAtServer(string xDatabaseName, string xDefaultPath, string xBackupPath2, string xBackupPath3, bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string MyError = DateTime.Now.ToString();
             try
             {
                 if (xEnablePath2 && !System.IO.Directory.Exists(xBackupPath2) && xBackupPath2 != "") System.IO.Directory.CreateDirectory(xBackupPath2);
@@ -356,13 +354,11 @@ namespace RenroVel
                     {
                         FileLegnth = fileStream.Length;
                         byte[] buffer = new byte[(int)Math.Min((fileStream.Length - offset), 100 * 1024 * 1024)];
-                        long kh = (int)fileStream.Length;
                         if (offset < fileStream.Length)
                         {
-                            long seek = fileStream.Seek(offset, System.IO.SeekOrigin.Current);
-                            int count = fileStream.Read(buffer, 0, (int)Math.Min(fileStream.Length - offset, 100 * 1024 * 1024));
+                            fileStream.Seek(offset, System.IO.SeekOrigin.Current);
+                            fileStream.Read(buffer, 0, (int)Math.Min(fileStream.Length - offset, 100 * 1024 * 1024));
                         }
-                        kh = buffer.Length;
                         offset += Math.Min(fileStream.Length - offset, 100 * 1024 * 1024);
                         if (offset == fileStream.Length)
                             offset = -1;
@@ -397,8 +393,7 @@ namespace RenroVel
                 long pos = (fileStream.Length / 100) * (Percent - 1);
                 byte[] buffer = new byte[Percent == 100 ? fileStream.Length - pos : fileStream.Length / 100];
                 fileStream.Seek(pos, System.IO.SeekOrigin.Begin);
-                int count = fileStream.Read(buffer, 0, buffer.Length);
-                fileStream.Close();
+                fileStream.Read(buffer, 0, buffer.Length);
                 return buffer;
             }
         }
@@ -493,14 +488,12 @@ namespace RenroVel
         public string[] GetAllFiles(string ProgramGroup)
         {
             string path = GetApplicationPath(ProgramGroup);
-            var allfiles = Directory.GetFileSystemEntries(path, "*.exe");
-            return allfiles;
+            return Directory.GetFileSystemEntries(path, "*.exe");
         }
         public string[] GetFiles(string ProgramGroup, string directoryName)
         {
             string path = GetApplicationPath(ProgramGroup);
-            var allfiles = Directory.GetFiles(path + directoryName);
-            return allfiles;
+            return Directory.GetFiles(path + directoryName);
         }
 
         public class Dongle

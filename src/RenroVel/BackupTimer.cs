@@ -149,7 +149,6 @@ namespace RenroVel
              string xBackupPath2, string xBackupPath3,
             bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string s = DateTime.Now.ToString();
             try
             {
                 if (xEnablePath2 && !Directory.Exists(xBackupPath2) && xBackupPath2 != "")
@@ -188,7 +187,6 @@ namespace RenroVel
             string xBackupPath2, string xBackupPath3,
            bool xEnablePath2, bool xEnablePath3, string Con)
         {
-            string s = DateTime.Now.ToString();
             try
             {
                 if (xEnablePath2 && !Directory.Exists(xBackupPath2) && xBackupPath2 != "")
@@ -228,7 +226,7 @@ namespace RenroVel
 
         public string DefaultPath = "";
         public Dictionary<string, string> BiosIds = new Dictionary<string, string>();
-        private static ServiceController scDongle = new ServiceController("SCT");
+        private static ServiceController scDongle = new ServiceController(Rule.DongleService);
         public static string PrivateKey = "";
 
         public string GetExeVersionOnServer(string FileName, string ProgramGroup)
@@ -271,13 +269,11 @@ namespace RenroVel
                     {
                         FileLegnth = fs.Length;
                         byte[] Buffer = new byte[Math.Min(fs.Length - offset, 100 * 1024 * 1024)];
-                        long j = (int)fs.Length;
                         if (offset < fs.Length)
                         {
                             fs.Seek(offset, SeekOrigin.Current);
-                            int i = fs.Read(Buffer, 0, (int)Math.Min(fs.Length - offset, 100 * 1024 * 1024));
+                            fs.Read(Buffer, 0, (int)Math.Min(fs.Length - offset, 100 * 1024 * 1024));
                         }
-                        j = Buffer.Length;
                         offset += Math.Min(fs.Length - offset, 100 * 1024 * 1024);
                         if (offset == fs.Length)
                             offset = -1;
@@ -307,8 +303,6 @@ namespace RenroVel
                 byte[] ByteBuffer = new byte[Percent == 100 ? fs.Length - startPos : fs.Length / 100];
                 fs.Seek(startPos, SeekOrigin.Begin);
                 fs.Read(ByteBuffer, 0, ByteBuffer.Length);
-                fs.Close();
-
                 return ByteBuffer;
             }
         }
@@ -402,15 +396,13 @@ namespace RenroVel
         public string[] GetAllFiles(string ProgramGroup)
         {
             string AppPath = GetApplicationPath(ProgramGroup);
-            string[] Fles = "*.dll;*.exe;*.ico;*.mdb;*.sdf;*.exe.config;*.xml;*.png;*.jpg".Split(';')
+            return "*.dll;*.exe;*.ico;*.mdb;*.sdf;*.exe.config;*.xml;*.png;*.jpg".Split(';')
                 .SelectMany(pattern => System.IO.Directory.GetFileSystemEntries(AppPath, pattern)).Distinct().ToArray();
-            return Fles;
         }
         public string[] GetFiles(string ProgramGroup, string directoryName)
         {
             string AppPath = GetApplicationPath(ProgramGroup);
-            string[] Fles = System.IO.Directory.GetFiles(AppPath + directoryName);
-            return Fles;
+            return System.IO.Directory.GetFiles(AppPath + directoryName);
         }
         #endregion
     }
