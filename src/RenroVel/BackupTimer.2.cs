@@ -286,7 +286,7 @@ namespace RenroVel
             return new[] { DefaultPath, EnablePath2 ? BackupPath2 : "", EnablePath3 ? BackupPath3 : "" }.Any(x => !string.IsNullOrEmpty(x)
                 && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
         }
-        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
+        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLength)
         {
             if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
@@ -294,7 +294,7 @@ namespace RenroVel
                 {
                     using (FileStream sourceStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
                     {
-                        FileLegnth = sourceStream.Length;
+                        FileLength = sourceStream.Length;
                         byte[] buff = new byte[(int)Math.Min(sourceStream.Length - offset, 100 * 1024 * 1024)];
                         if (offset < sourceStream.Length)
                         {
@@ -313,7 +313,7 @@ namespace RenroVel
             }
 
             offset = 0;
-            FileLegnth = 0;
+            FileLength = 0;
             return new byte[0];
         }
         public byte[] SendBackupFile(string FilePath)

@@ -344,7 +344,7 @@ namespace RenroVel
                 && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
         }
 
-        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
+        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLength)
         {
             if (System.IO.File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
@@ -352,7 +352,7 @@ namespace RenroVel
                 {
                     using (System.IO.FileStream fileStream = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                     {
-                        FileLegnth = fileStream.Length;
+                        FileLength = fileStream.Length;
                         byte[] buffer = new byte[(int)Math.Min((fileStream.Length - offset), 100 * 1024 * 1024)];
                         if (offset < fileStream.Length)
                         {
@@ -371,7 +371,7 @@ namespace RenroVel
                 }
             }
             offset = 0;
-            FileLegnth = 0;
+            FileLength = 0;
             return new byte[0];
         }
 

@@ -259,7 +259,7 @@ namespace RenroVel
             return new[] { DefaultPath, EnableP2 ? path2 : "", EnableP3 ? path3 : "" }.Any(x => !string.IsNullOrEmpty(x)
                 && string.Equals(Path.GetFullPath(x).TrimEnd('\\', '/'), dir, StringComparison.OrdinalIgnoreCase));
         }
-        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLegnth)
+        public byte[] SendBackupFile(string FilePath, ref long offset, out long FileLength)
         {
             if (File.Exists(FilePath) && IsInBackupFolder(FilePath))
             {
@@ -267,7 +267,7 @@ namespace RenroVel
                 {
                     using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
                     {
-                        FileLegnth = fs.Length;
+                        FileLength = fs.Length;
                         byte[] Buffer = new byte[Math.Min(fs.Length - offset, 100 * 1024 * 1024)];
                         if (offset < fs.Length)
                         {
@@ -283,7 +283,7 @@ namespace RenroVel
                 catch (FileNotFoundException) { }
             }
             offset = 0;
-            FileLegnth = 0;
+            FileLength = 0;
             return new byte[0];
         }
         public byte[] SendBackupFile(string FilePath)
