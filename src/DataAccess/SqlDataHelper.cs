@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -12,14 +11,7 @@ namespace DataAccess
 			// Timeout is in seconds, so this is over eight minutes.
 			adapter.SelectCommand.CommandTimeout = 500;
 			DataTable table = new DataTable();
-			try
-			{
-				int rowCount = adapter.Fill(table);
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			adapter.Fill(table);
 			return table;
 		}
 
@@ -27,18 +19,11 @@ namespace DataAccess
 		{
 			SqlDataAdapter adapter = new SqlDataAdapter(query, connectionString);
 			DataTable table = new DataTable();
-			try
-			{
-				SqlConnection connection = new SqlConnection(connectionString);
-				// Takes the connection string's Connect Timeout (15 seconds if unset) as the
-				// command timeout; this connection is never opened.
-				adapter.SelectCommand.CommandTimeout = connection.ConnectionTimeout;
-				int rowCount = adapter.Fill(table);
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			SqlConnection connection = new SqlConnection(connectionString);
+			// Takes the connection string's Connect Timeout (15 seconds if unset) as the
+			// command timeout; this connection is never opened.
+			adapter.SelectCommand.CommandTimeout = connection.ConnectionTimeout;
+			adapter.Fill(table);
 			return table;
 		}
 
@@ -47,7 +32,7 @@ namespace DataAccess
 			SqlDataAdapter adapter = new SqlDataAdapter(query, connectionString);
 			adapter.SelectCommand.CommandTimeout = commandTimeout;
 			// Errors are not caught here, so they reach the caller.
-			int rowCount = adapter.Fill(table);
+			adapter.Fill(table);
 		}
 	}
 }
