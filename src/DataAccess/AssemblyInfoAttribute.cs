@@ -1,5 +1,4 @@
 using System;
-using System.IO.Compression;
 
 namespace DataAccess
 {
@@ -8,6 +7,6 @@ namespace DataAccess
     /// </summary>
     class AssemblyInfoAttribute : Attribute
     {
-        public AssemblyInfoAttribute(string str) { return; }
+        public AssemblyInfoAttribute(string str) { }
     }
 }
